@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Globalization;
+using Fr.PelsaNia.EthermineDashboard.Core.Models.Miners;
+using MvvmCross.Platform;
+using MvvmCross.Platform.Converters;
+using SkiaSharp;
+using Microcharts;
+
+namespace Fr.PelsaNia.EthermineDashboard.Core.Converters
+{
+    public class MinerRoundsToChartEntryConverter : MvxValueConverter<IEnumerable<Round>, IEnumerable<Entry>>
+	{
+        /// <summary>
+        /// Emits one entry per round, in input order, each using Amount and the same colour.
+        /// </summary>
+        protected override IEnumerable<Entry> Convert(IEnumerable<Round> collection, Type targetType, object parameter, CultureInfo cultureInfo)
+        {
+            // Null or empty input gives a new empty list, never null.
+            if (collection == null)
+                return new List<Entry>();
+
+            if (!collection.Any())
+                return new List<Entry>();
+
+            var entries = new List<Entry>();
+            foreach (var item in collection)
+            {
+                entries.Add(new Entry((float)item.Amount)
+                {
+                    Label = "Amount",
+                    ValueLabel = item.Amount.ToString(),
+                    Color = SKColor.Parse("#1f77b4")
+                });
+            }
+
+            Mvx.Trace("Converted {0} Rounds object to {1} Entry objects.", collection.Count(), entries.Count);
+            return entries;
+        }
+    }
+}

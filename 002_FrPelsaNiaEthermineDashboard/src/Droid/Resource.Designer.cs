@@ -1,0 +1,24 @@
+#pragma warning disable 1591
+
+namespace Fr.PelsaNia.EthermineDashboard.Droid {
+	
+	
+	/// <summary>
+	///  Android resource definition
+	/// </summary>
+	public partial class Resource {
+		
+		public partial class Styleable {
+
+			static Styleable()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+
+			private Styleable()
+			{
+			}
+		}
+	}
+}
+#pragma warning restore 1591
