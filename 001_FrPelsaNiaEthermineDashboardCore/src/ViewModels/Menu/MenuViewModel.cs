@@ -130,11 +130,11 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels.Menu
             {
                 case MenuLinkType.EthereumPoolStatus:
                     // The anonymous object carries the pool choice as a navigation parameter named
-                    // PoolEnum, which the target view model receives by that name.
-                    ShowViewModel<PoolStatusViewModel>(PanelEnum.Center, true, new { PoolEnum = PoolEnum.Ethereum });
+                    // pool, which the target view model's Init receives by that name.
+                    ShowViewModel<PoolStatusViewModel>(PanelEnum.Center, true, new { pool = PoolEnum.Ethereum });
                     break;
                 case MenuLinkType.EthereumClassicPoolStatus:
-                    ShowViewModel<PoolStatusViewModel>(PanelEnum.Center, true, new { PoolEnum = PoolEnum.EthereumClassic });
+                    ShowViewModel<PoolStatusViewModel>(PanelEnum.Center, true, new { pool = PoolEnum.EthereumClassic });
                     break;
                 case MenuLinkType.Miners:
                     ShowViewModel<MinersListViewModel>(PanelEnum.Center, true);

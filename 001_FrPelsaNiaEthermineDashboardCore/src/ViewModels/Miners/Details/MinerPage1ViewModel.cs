@@ -8,6 +8,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using History = Fr.PelsaNia.EthermineDashboard.Core.Models.Miners.History;
 
 namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels.Miners.Details
 {

@@ -1,0 +1,7 @@
+namespace Fr.PelsaNia.EthermineDashboard.Core.Helpers.Interfaces
+{
+    public interface ICurrentActivity
+    {
+        object GetCurrentActivity();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fr.PelsaNia.EthermineDashboard.Core.Services.Interfaces
+{
+    public interface IDirectoryProvider
+    {
+        string BaseDirectory();
+    }
+}
