@@ -9,6 +9,8 @@ using Fr.PelsaNia.EthermineDashboard.Core.Services.Interfaces;
 using MvvmCross.Core.Platform;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
+using Microsoft.AspNetCore.Builder;
+using PoolApi;
 using SQLite.Net.Interop;
 using Xunit;
 
@@ -23,10 +25,17 @@ namespace Fr.PelsaNia.EthermineDashboard.Tests
     /// </summary>
     public class TestApp : IMvxViewDispatcher, IDirectoryProvider, ISQLitePlatform, IActivityIndicator, ICurrentActivity
     {
+        private static readonly Lazy<WebApplication> ShippedApi = new Lazy<WebApplication>(() => PoolApiServer.Start(0, Path.Combine(AppContext.BaseDirectory, "pooldata.json")));
+
         private readonly App _app = new App();
 
+        /// <summary>
+        /// The app calls the pool API stand-in serving its shipped data, unless a test starts
+        /// another.
+        /// </summary>
         public TestApp()
         {
+            Environment.SetEnvironmentVariable("ETHERMINE_API_URL", ShippedApi.Value.Urls.First());
             Plugin.Connectivity.CrossConnectivity.Current.IsConnected = true;
             Mvx.RegisterSingleton<ISQLitePlatform>(this);
             Mvx.RegisterSingleton<IDirectoryProvider>(this);
@@ -51,6 +60,19 @@ namespace Fr.PelsaNia.EthermineDashboard.Tests
         {
             ShowViewModel(new MvxViewModelRequest(typeof(T), new MvxBundle(parameters.ToSimplePropertyDictionary())));
             return (T)Loaded.Last();
+        }
+
+        /// <summary>
+        /// Starts the pool API stand-in on a free loopback port with the data, and points the app
+        /// at it.
+        /// </summary>
+        public static WebApplication StartApi(string json)
+        {
+            var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "pooldata.json");
+            File.WriteAllText(file, json);
+            var api = PoolApiServer.Start(0, file);
+            Environment.SetEnvironmentVariable("ETHERMINE_API_URL", api.Urls.First());
+            return api;
         }
 
         public T Last<T>() => Loaded.OfType<T>().Last();

@@ -46,7 +46,8 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
                             // Current Unix time in seconds, compared with block times, which are
                             // also in Unix seconds.
                             var tspan = baseDate.Subtract(new DateTime(1970, 1, 1));
-                            // Uses the first entry of the mined blocks list; for example, now
+                            // Uses the first entry of the mined blocks list, the newest, as the last
+                            // mined block below does; for example, now
                             // 1499256720 minus block time 1499256120 gives 600 seconds.
                             var diff = (long)tspan.TotalSeconds -stats.Data.MinedBlocks.First().Time;
                             // Integer division truncates, so 600 seconds gives 10 minutes and 659
@@ -86,7 +87,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
                                 new DisplayedStats()
                                 {
                                     Title = "Last mined block",
-                                    Value = stats.Data.MinedBlocks.Last().Number + string.Format(" ({0} minutes ago)", minutesSinceLastBlock),
+                                    Value = stats.Data.MinedBlocks.First().Number + string.Format(" ({0} minutes ago)", minutesSinceLastBlock),
                                     Color = new MvxColor((byte) 217, (byte) 83, (byte) 79, byte.MaxValue)
                                 });
                             lPoolStats.Add(
