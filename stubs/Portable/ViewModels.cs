@@ -104,6 +104,35 @@ namespace MvvmCross.Core.ViewModels
         protected bool Close(IMvxViewModel viewModel) => ChangePresentation(new MvxClosePresentationHint(viewModel));
     }
 
+    /// <summary>
+    /// Runs the handlers listening to a property of the source each time it changes.
+    /// </summary>
+    public class MvxPropertyChangedListener : IDisposable
+    {
+        private readonly INotifyPropertyChanged _source;
+        private readonly List<(string Name, Action Handler)> _handlers = new List<(string, Action)>();
+
+        public MvxPropertyChangedListener(INotifyPropertyChanged source)
+        {
+            _source = source;
+            _source.PropertyChanged += OnPropertyChanged;
+        }
+
+        public MvxPropertyChangedListener Listen<T>(Expression<Func<T>> property, Action handler)
+        {
+            _handlers.Add((((MemberExpression)property.Body).Member.Name, handler));
+            return this;
+        }
+
+        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            foreach (var (name, handler) in _handlers.Where(h => h.Name == e.PropertyName).ToList())
+                handler();
+        }
+
+        public void Dispose() => _source.PropertyChanged -= OnPropertyChanged;
+    }
+
     public interface IMvxCommand : ICommand
     {
     }
