@@ -175,9 +175,8 @@ namespace Stubs.Device
 
         public static void Main(string[] args)
         {
-            var data = args.Length > 1 && args[0] == "--data" ? args[1] : Path.Combine(Path.GetTempPath(), "ethermine-device");
-            var link = args.SkipWhile(a => a == "--data").Skip(args.Contains("--data") ? 1 : 0).FirstOrDefault();
-            var device = new Device(data, link);
+            var hasData = args.Length > 1 && args[0] == "--data";
+            var device = new Device(hasData ? args[1] : Path.Combine(Path.GetTempPath(), "ethermine-device"), args.Skip(hasData ? 2 : 0).FirstOrDefault());
             Console.WriteLine(Commands);
             Console.Write(device.Screen());
             for (var line = Console.ReadLine(); line != null && line.Trim() != "quit" && device.Activity != null; line = Console.ReadLine())
