@@ -92,6 +92,21 @@ namespace Fr.PelsaNia.EthermineDashboard.Tests
         }
 
         [Fact]
+        public void OfflineTheWarningShowsAndThePoolStatusStaysEmptyUntilTheNetworkIsBack()
+        {
+            using var device = Launch();
+
+            device.Network(false);
+            device.Tap("Status");
+            Assert.Contains("toast: Warning : You're not connected to Internet", device.Screen());
+            Assert.Equal(0, View<LinearLayout>(device, Resource.Id.poolStatus_list).ChildCount);
+            device.Network(true);
+            device.Tap("Status");
+            Assert.Contains("poolStatus_poolName: Ethereum\n  - Hashrate | 200 MH/s\n", device.Screen());
+            Assert.Equal(6, View<LinearLayout>(device, Resource.Id.poolStatus_list).ChildCount);
+        }
+
+        [Fact]
         public void ADeepLinkOpensItsTarget()
         {
             using (var device = Launch("https://etc.ethermine.org/home"))

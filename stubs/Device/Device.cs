@@ -1,7 +1,8 @@
 // Stand-in for an Android device (none here): does Android's part for the app and no more. It
 // starts the app's process with a data folder of its own, launches the launcher activity (with a
 // link as the intent's data, when given one), runs the main looper, prints the screen once
-// loading has settled after each step, and takes commands from standard input.
+// loading has settled after each step, and takes commands from standard input (taps, typing,
+// dialog answers, the network turned off or on, back).
 // Usage: dotnet run --project stubs/Device -- [--data <folder>] [link]
 using System;
 using System.Collections.Generic;
@@ -20,12 +21,13 @@ using AndroidHUD;
 using Microcharts.Droid;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Droid.Support.V7.AppCompat;
+using Plugin.Connectivity;
 
 namespace Stubs.Device
 {
     public class Device : IDisposable
     {
-        public const string Commands = "commands: tap <text> [#n] | type <field id> <text> | answer <button> | back | quit";
+        public const string Commands = "commands: tap <text> [#n] | type <field id> <text> | answer <button> | network off/on | back | quit";
 
         private readonly SynchronizationContext _previousContext = SynchronizationContext.Current;
         private int _toastsSeen;
@@ -97,6 +99,15 @@ namespace Stubs.Device
         {
             lock (Dialog.Showing)
                 Dialog.Showing.OfType<AlertDialog>().Last().Click(button);
+            Settle();
+        }
+
+        /// <summary>
+        /// Turns the device's network off or on, as turning Wi-Fi and data off or on does.
+        /// </summary>
+        public void Network(bool connected)
+        {
+            CrossConnectivity.Current.IsConnected = connected;
             Settle();
         }
 
@@ -200,6 +211,9 @@ namespace Stubs.Device
                             break;
                         case "answer":
                             device.Answer(argument);
+                            break;
+                        case "network" when argument == "off" || argument == "on":
+                            device.Network(argument == "on");
                             break;
                         case "back":
                             device.Back();
