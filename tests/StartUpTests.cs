@@ -30,11 +30,14 @@ namespace Fr.PelsaNia.EthermineDashboard.Tests
             return startUp;
         }
 
-        [Fact]
-        public void WithoutLinkTheMenuGoesLeftAndTheMinersListCenter()
+        [Theory]
+        [InlineData(null, null)]
+        [InlineData("ETH", "payouts")]
+        [InlineData("ETC", "miners")]
+        public void WithoutALinkToFollowTheMenuGoesLeftAndTheMinersListCenter(string pool, string linkPath)
         {
             var app = new TestApp();
-            Start(app);
+            Start(app, pool, linkPath);
 
             Assert.Equal(new[] { typeof(SplashViewModel), typeof(StartUpViewModel), typeof(MenuViewModel), typeof(MinersListViewModel) }, app.Requested);
             var panels = app.Log.OfType<ActivePanelPresentationHint>().Select(h => h.Panel);

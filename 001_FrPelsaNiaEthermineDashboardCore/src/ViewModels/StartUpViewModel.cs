@@ -65,9 +65,6 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels
             ChangePresentation(new PanelNextShowSilentPresentationHint());
             ShowViewModel<MenuViewModel>(PanelEnum.Left);
 
-            // ProcessLink can return true while Destination stays as passed in, for example a
-            // known pool with an unknown linkPath; the switch then shows nothing in the centre
-            // panel.
             if (ProcessLink())
             {
                 IsBusy = false;
@@ -101,8 +98,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels
 
         /// <summary>
         /// Reads the deep-link values from settings and clears them so a link is followed only
-        /// once. Returns true for any link naming pool "ETH" or "ETC", even when linkPath matches
-        /// neither case.
+        /// once. Returns true only when the link names pool "ETH" or "ETC" and a destination there.
         /// </summary>
         private bool ProcessLink()
         {
@@ -159,7 +155,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels
                 }
             }
 
-            return foundInfo;
+            return foundInfo && Destination != StartUpDestination.None;
         }
 
         private Miner ProcessedMiner { get; set; }
