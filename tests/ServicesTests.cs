@@ -2,7 +2,10 @@ using Fr.PelsaNia.EthermineDashboard.Core.Models.Miners;
 using Fr.PelsaNia.EthermineDashboard.Core.Services;
 using Fr.PelsaNia.EthermineDashboard.Core.Services.Interfaces;
 using Fr.PelsaNia.EthermineDashboard.Core.ViewModels;
+using Fr.PelsaNia.EthermineDashboard.Core.ViewModels.Shared;
+using Fr.PelsaNia.EthermineDashboard.Core.ViewModels.Shared.SubViewModels;
 using MvvmCross.Platform;
+using System.Collections.ObjectModel;
 using Xunit;
 
 namespace Fr.PelsaNia.EthermineDashboard.Tests
@@ -41,6 +44,18 @@ namespace Fr.PelsaNia.EthermineDashboard.Tests
             var again = new DatabaseVersionService(Mvx.Resolve<ISqlService>());
             Assert.Equal(2, again.GetVersion());
             Assert.Equal(1, Mvx.Resolve<ISqlService>().Connection.Table<DatabaseVersion>().Count());
+        }
+
+        [Fact]
+        public void ARowIsAddedToASectionOnlyWhenItHasNoneOfThatType()
+        {
+            var sections = new ObservableCollection<TableSection> { new TableSection() };
+            var first = new HeaderViewModel("first");
+
+            sections.AddItemByTypeIfNotExists(0, first);
+            sections.AddItemByTypeIfNotExists(0, new HeaderViewModel("again"));
+
+            Assert.Same(first, Assert.Single(sections[0].Rows));
         }
     }
 }

@@ -39,14 +39,13 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels
         }
 
         /// <summary>
-        /// Same precondition as AddItemByType: a section without a row of type T never receives the
-        /// item.
+        /// Adds the item only when the section holds no row of type T yet.
         /// </summary>
         public static void AddItemByTypeIfNotExists<T>(this ObservableCollection<TableSection> tableSections, int indexForRow, T itemToAdd) where T : MvxViewModel
         {
             // this function is to solve pb when user refreshes the page multiple times within grace time ms => rows are appended multiple times
             var tableIndex = GetFirstVmInstanceByType<T>(tableSections, indexForRow);
-            if (tableIndex != null)
+            if (tableIndex == null)
             {
                 try
                 {
