@@ -65,9 +65,9 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
             }
             catch (HttpRequestException ex)
             {
-                // The inner exception is assumed to be present here; both the outer and inner
-                // exceptions are sent to crash reporting.
-                Mvx.Trace(ex.InnerException.Message);
+                // Traces the inner exception's message, or this one's when there is none; both the
+                // outer and inner exceptions are sent to crash reporting.
+                Mvx.Trace((ex.InnerException ?? ex).Message);
                 Crashes.TrackError(ex);
                 Crashes.TrackError(ex.InnerException);
                 return null;
@@ -137,7 +137,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
             }
             catch (HttpRequestException ex)
             {
-                Mvx.Trace(ex.InnerException.Message);
+                Mvx.Trace((ex.InnerException ?? ex).Message);
                 Crashes.TrackError(ex);
                 Crashes.TrackError(ex.InnerException);
                 return null;
@@ -192,7 +192,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
             }
             catch (HttpRequestException ex)
             {
-                Mvx.Trace(ex.InnerException.Message);
+                Mvx.Trace((ex.InnerException ?? ex).Message);
                 Crashes.TrackError(ex);
                 Crashes.TrackError(ex.InnerException);
                 return null;
@@ -244,7 +244,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
             }
             catch (HttpRequestException ex)
             {
-                Mvx.Trace(ex.InnerException.Message);
+                Mvx.Trace((ex.InnerException ?? ex).Message);
                 Crashes.TrackError(ex);
                 Crashes.TrackError(ex.InnerException);
                 return null;
@@ -285,7 +285,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
             }
             catch (HttpRequestException ex)
             {
-                Mvx.Trace(ex.InnerException.Message);
+                Mvx.Trace((ex.InnerException ?? ex).Message);
                 Crashes.TrackError(ex);
                 Crashes.TrackError(ex.InnerException);
                 return null;
