@@ -3,9 +3,11 @@ using System.Linq;
 using Android.App;
 using Android.Views;
 using Android.Widget;
+using Fr.PelsaNia.EthermineDashboard.Core.Helpers.Interfaces;
 using Fr.PelsaNia.EthermineDashboard.Droid;
 using Microcharts;
 using Microcharts.Droid;
+using MvvmCross.Platform;
 using Stubs.Device;
 using Xunit;
 
@@ -89,6 +91,12 @@ namespace Fr.PelsaNia.EthermineDashboard.Tests
             Assert.Contains("dialog: Donate ETH: 0x0000000000000000000000000000000000000000 [OK][Close]", device.Screen());
             device.Answer("OK");
             Assert.DoesNotContain("dialog:", device.Screen());
+
+            var answer = Mvx.Resolve<IActivityIndicator>().ShowMessage("Donate ETH", "0x0", "OK", "Close");
+            device.Settle();
+            device.Back();
+            Assert.True(answer.IsCompleted && !answer.Result);
+            Assert.StartsWith("== About App ==\n", device.Screen());
         }
 
         [Fact]

@@ -356,6 +356,18 @@ namespace Android.App
         {
             lock (Showing) Showing.Remove(this);
         }
+
+        public event EventHandler CancelEvent;
+
+        /// <summary>
+        /// Cancels the dialog, as the back key or a tap outside it does: it closes, then its cancel
+        /// handlers run.
+        /// </summary>
+        public void Cancel()
+        {
+            Dismiss();
+            CancelEvent?.Invoke(this, EventArgs.Empty);
+        }
     }
 
     public class ProgressDialog : Dialog

@@ -111,9 +111,18 @@ namespace Stubs.Device
             Settle();
         }
 
+        /// <summary>
+        /// The back key: it cancels the dialog in front, if any, else goes to the activity.
+        /// </summary>
         public void Back()
         {
-            Activity.OnBackPressed();
+            AlertDialog dialog;
+            lock (Dialog.Showing)
+                dialog = Dialog.Showing.OfType<AlertDialog>().LastOrDefault();
+            if (dialog != null)
+                dialog.Cancel();
+            else
+                Activity.OnBackPressed();
             Settle();
         }
 

@@ -126,14 +126,15 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid.Helpers {
             builder.SetIconAttribute(Android.Resource.Attribute.AlertDialogIcon);
             builder.SetTitle(title);
             builder.SetMessage(message);
-            // The task finishes when the user taps OK (true) or Cancel (false).
+            // The task finishes when the user taps OK (true) or Cancel (false), or cancels the
+            // dialog with the back key or a tap outside it (false).
             builder.SetPositiveButton(okText, (sender, args) => tcs.SetResult(true));
             builder.SetNegativeButton(cancelText, (sender, args) => tcs.SetResult(false));
             
             // The dialog is shown on the UI thread, so callers may await this from a background
             // thread.
             activity.RunOnUiThread(() => {
-                builder.Show();
+                builder.Show().CancelEvent += (sender, args) => tcs.SetResult(false);
             });
             return tcs.Task;
         }
