@@ -105,6 +105,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Tests
             using var device = Launch();
 
             device.Network(false);
+            var warnings = device.Screen().Split("toast: Warning").Length;
             device.Tap("Status");
             Assert.Contains("toast: Warning : You're not connected to Internet", device.Screen());
             Assert.Equal(0, View<LinearLayout>(device, Resource.Id.poolStatus_list).ChildCount);
@@ -112,6 +113,12 @@ namespace Fr.PelsaNia.EthermineDashboard.Tests
             device.Tap("Status");
             Assert.Contains("poolStatus_poolName: Ethereum\n  - Hashrate | 200 MH/s\n", device.Screen());
             Assert.Equal(6, View<LinearLayout>(device, Resource.Id.poolStatus_list).ChildCount);
+
+            device.Tap("My Miners");
+            device.Tap("Status");
+            device.Screen();
+            device.Network(false);
+            Assert.Equal(warnings, device.Screen().Split("toast: Warning").Length);
         }
 
         [Fact]

@@ -52,11 +52,8 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid {
             try {
                 _activityIndicator = Mvx.Resolve<IActivityIndicator>();
 
-                // Every OnCreate adds another handler to this shared connectivity event and none
-                // is removed here, so each created fragment warns once more on a disconnect.
-                CrossConnectivity.Current.ConnectivityChanged += (sender, args) => {
-                    if (!args.IsConnected) ShowInternetWarningToast();
-                };
+                // The handler is removed at OnDestroy, so only live fragments warn on a disconnect.
+                CrossConnectivity.Current.ConnectivityChanged += OnConnectivityChanged;
                 if (!ViewModel.IsInternetConnected()) {
                     ShowInternetWarningToast();
                 }
@@ -78,6 +75,10 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid {
                 Microsoft.AppCenter.Crashes.Crashes.TrackError(ex);
                 Toast.MakeText(Context, "Error with the application, please relaunch !", ToastLength.Short).Show();
             }
+        }
+
+        private void OnConnectivityChanged(object sender, ConnectivityChangedEventArgs args) {
+            if (!args.IsConnected) ShowInternetWarningToast();
         }
 
         private void ShowInternetWarningToast() {
@@ -114,6 +115,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid {
 
         public override void OnDestroy() {
             base.OnDestroy();
+            CrossConnectivity.Current.ConnectivityChanged -= OnConnectivityChanged;
             ViewModel?.Dispose();
         }
 
