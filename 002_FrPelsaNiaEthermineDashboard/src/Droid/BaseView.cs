@@ -111,6 +111,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid {
 
         protected void ViewHasLoaded(Action action) {
             ViewModel.MarkViewAsLoaded();
+            action?.Invoke();
         }
 
         public override void OnDestroy() {
