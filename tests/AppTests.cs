@@ -122,6 +122,20 @@ namespace Fr.PelsaNia.EthermineDashboard.Tests
         }
 
         [Fact]
+        public void TheSpinnerStaysDownWhenOverlappingOperationsEndWithinTheirGraceTime()
+        {
+            using var device = Launch();
+            var indicator = Mvx.Resolve<IActivityIndicator>();
+
+            indicator.ShowActivity(null, 50);
+            indicator.ShowActivity(null, 50);
+            indicator.Hide();
+            indicator.Hide();
+            System.Threading.Thread.Sleep(300);
+            Assert.False(indicator.Visible());
+        }
+
+        [Fact]
         public void ADeepLinkOpensItsTarget()
         {
             using (var device = Launch("https://etc.ethermine.org/home"))

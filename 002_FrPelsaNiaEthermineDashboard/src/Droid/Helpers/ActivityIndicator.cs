@@ -34,8 +34,8 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid.Helpers {
                 graceTimeMs = 1;
             }
 
-            // Each call replaces the stored timers, so Hide can only stop the ones from the latest
-            // call.
+            // Each call stops and replaces the stored grace timer, so Hide stops the only one left.
+            _graceNsTimer?.Stop();
             _graceNsTimer = new System.Timers.Timer(graceTimeMs) {AutoReset = false};
             // The timer fires on a thread-pool thread, and the activity is looked up at that
             // moment instead of when ShowActivity was called.
