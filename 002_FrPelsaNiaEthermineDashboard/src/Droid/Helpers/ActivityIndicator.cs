@@ -26,7 +26,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid.Helpers {
 
         public void ShowActivity(string message = null, int graceTimeMs = 0) {
             MvxTrace.TaggedTrace("ActivityIndicator", "Start Show");
-            _busyCounter++;
+            System.Threading.Interlocked.Increment(ref _busyCounter);
             Mvx.Trace("Busy Counter+: " + _busyCounter);
             // The grace period allows the spinner to wait a few milliseconds in case the process 
             // completes without the spinner having to show.
@@ -82,7 +82,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid.Helpers {
                 }
             }
 
-            _busyCounter--;
+            System.Threading.Interlocked.Decrement(ref _busyCounter);
             Mvx.Trace("Busy Counter-: " + _busyCounter);
             // The counter is never left below zero, so extra Hide calls do not pile up.
             if (_busyCounter <= 0 && _busyCounter < 0) {
