@@ -60,42 +60,42 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
                                 {
                                     Title = "Hashrate",
                                     Value = new HashrateToStringConverter().Convert(stats.Data.PoolStats.HashRate, typeof(string), null, System.Globalization.CultureInfo.InvariantCulture) as String,
-                                    Color = new MvxColor((byte) 240, (byte) 173, (byte) 78, byte.MaxValue)
+                                    Color = new MvxColor(240, 173, 78, byte.MaxValue)
                                 });
                             lPoolStats.Add(
                                 new DisplayedStats()
                                 {
                                     Title = "Active Miners",
                                     Value = stats.Data.PoolStats.Miners.ToString(),
-                                    Color = new MvxColor((byte) 91, (byte) 192, (byte) 222, byte.MaxValue)
+                                    Color = new MvxColor(91, 192, 222, byte.MaxValue)
                                 });
                             lPoolStats.Add(
                                 new DisplayedStats()
                                 {
                                     Title = "Active Workers",
                                     Value = stats.Data.PoolStats.Workers.ToString(),
-                                    Color = new MvxColor((byte) 72, (byte) 85, (byte) 99, byte.MaxValue)
+                                    Color = new MvxColor(72, 85, 99, byte.MaxValue)
                                 });
                             lPoolStats.Add(
                                 new DisplayedStats()
                                 {
                                     Title = "Blocks / Hour",
                                     Value = stats.Data.PoolStats.BlocksPerHour.ToString(),
-                                    Color = new MvxColor((byte) 92, (byte) 184, (byte) 92, byte.MaxValue)
+                                    Color = new MvxColor(92, 184, 92, byte.MaxValue)
                                 });
                             lPoolStats.Add(
                                 new DisplayedStats()
                                 {
                                     Title = "Last mined block",
                                     Value = stats.Data.MinedBlocks.First().Number + string.Format(" ({0} minutes ago)", minutesSinceLastBlock),
-                                    Color = new MvxColor((byte) 217, (byte) 83, (byte) 79, byte.MaxValue)
+                                    Color = new MvxColor(217, 83, 79, byte.MaxValue)
                                 });
                             lPoolStats.Add(
                                 new DisplayedStats()
                                 {
                                     Title = "Price",
                                     Value = string.Format("${0} | ฿{1}", stats.Data.Price.Usd, stats.Data.Price.Btc),
-                                    Color = new MvxColor((byte) 223, (byte) 105, (byte) 26, byte.MaxValue)
+                                    Color = new MvxColor(223, 105, 26, byte.MaxValue)
                                 });
                             return lPoolStats;
                         }

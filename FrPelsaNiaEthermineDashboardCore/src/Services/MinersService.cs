@@ -17,8 +17,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Services
         /// </summary>
         public MinersService(ISqlService sqlService)
         {
-            var connection = sqlService.Connection;
-            _connection = connection;
+            _connection = sqlService.Connection;
 
             if (_connection.TableMappings.All(x => x.TableName != "Miner"))
             {
@@ -40,8 +39,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Services
             {
                 // The row that was read is discarded; the update writes the caller's object,
                 // matched on its Id.
-                dbMiner = miner;
-                _connection.Update(dbMiner);
+                _connection.Update(miner);
             }
         }
 

@@ -110,9 +110,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Services
         {
             foreach (var setting in settings)
             {
-                // Copied into a local so the delete query's lambda captures this iteration's key.
-                var setting1 = setting;
-                _connection.Table<SettingItem>().Delete(x => x.Key == setting1);
+                _connection.Table<SettingItem>().Delete(x => x.Key == setting);
             }
         }
 
