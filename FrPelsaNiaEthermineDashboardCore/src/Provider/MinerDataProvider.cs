@@ -94,18 +94,18 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
                             throw new NoDataFromEthermineException("No data in History for " + miner.Address);
                         }
 
-                        var statistics = JsonConvert.DeserializeObject<Models.Api.Miners.History>(strJson, new JsonSerializerSettings
+                        var history = JsonConvert.DeserializeObject<Models.Api.Miners.History>(strJson, new JsonSerializerSettings
                         {
                             NullValueHandling = NullValueHandling.Ignore,
                             DefaultValueHandling = DefaultValueHandling.Populate
                         });
 
-                        if (statistics.Status == "OK")
+                        if (history.Status == "OK")
                         {
                             var data = new ObservableCollection<Models.Miners.History>();
                             // An entry counts as empty when any of these fields is -1; only
                             // average hashrate is not checked.
-                            foreach (var rawData in statistics.Data)
+                            foreach (var rawData in history.Data)
                             {
                                 //Drop empty data
                                 if ((rawData.ReportedHashrate != -1) && !(rawData.CurrentHashrate.Equals(-1.0)) &&
@@ -165,14 +165,14 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
 
                         // Unlike the stats and history calls, no serializer settings are given
                         // here, so JSON nulls are handled by Json.NET defaults.
-                        var statistics = JsonConvert.DeserializeObject<Models.Api.Miners.Payouts>(strJson);
+                        var payouts = JsonConvert.DeserializeObject<Models.Api.Miners.Payouts>(strJson);
 
-                        if (statistics.Status == "OK")
+                        if (payouts.Status == "OK")
                         {
                             var data = new ObservableCollection<Payout>();
                             // Only the amount is kept, so the order is the only trace left of the
                             // payment time.
-                            foreach (var rawData in statistics.Data.OrderBy(x => x.PaidOn))
+                            foreach (var rawData in payouts.Data.OrderBy(x => x.PaidOn))
                             {
                                 data.Add(new Payout
                                 {
@@ -218,12 +218,12 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Provider
                             throw new NoDataFromEthermineException("No data in Round for " + miner.Address);
                         }
 
-                        var statistics = JsonConvert.DeserializeObject<Models.Api.Miners.Rounds>(strJson);
+                        var rounds = JsonConvert.DeserializeObject<Models.Api.Miners.Rounds>(strJson);
 
-                        if (statistics.Status == "OK")
+                        if (rounds.Status == "OK")
                         {
                             var data = new ObservableCollection<Round>();
-                            foreach (var rawData in statistics.Data.OrderBy(x => x.Block))
+                            foreach (var rawData in rounds.Data.OrderBy(x => x.Block))
                             {
                                 data.Add(new Round
                                 {

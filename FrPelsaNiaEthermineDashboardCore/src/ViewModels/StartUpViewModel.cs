@@ -106,7 +106,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels
 
             var pool = _settingService.Get("pool");
             var linkPath = _settingService.Get("linkPath");
-            var minerAdress = _settingService.Get("minerAddress");
+            var minerAddress = _settingService.Get("minerAddress");
 
             // Both pool and linkPath must be non-empty; minerAddress alone never triggers a
             // redirect.
@@ -124,11 +124,11 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels
                     {
                         Destination = StartUpDestination.EthPoolStatus;
                     }
-                    else if (string.Equals(linkPath, "miners") && !string.IsNullOrEmpty(minerAdress))
+                    else if (string.Equals(linkPath, "miners") && !string.IsNullOrEmpty(minerAddress))
                     {
                         // The address doubles as the display name, and the miner is saved so it
                         // also appears in the saved list.
-                        ProcessedMiner = new Miner { Name = minerAdress, Address = minerAdress, Pool = PoolEnum.Ethereum };
+                        ProcessedMiner = new Miner { Name = minerAddress, Address = minerAddress, Pool = PoolEnum.Ethereum };
                         _minersService.Save(ProcessedMiner);
                         Destination = StartUpDestination.EthMiner;
 
@@ -143,9 +143,9 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels
                     {
                         Destination = StartUpDestination.EtcPoolStatus;
                     }
-                    else if (string.Equals(linkPath, "miners") && !string.IsNullOrEmpty(minerAdress))
+                    else if (string.Equals(linkPath, "miners") && !string.IsNullOrEmpty(minerAddress))
                     {
-                        ProcessedMiner = new Miner { Name = minerAdress, Address = minerAdress, Pool = PoolEnum.EthereumClassic };
+                        ProcessedMiner = new Miner { Name = minerAddress, Address = minerAddress, Pool = PoolEnum.EthereumClassic };
                         _minersService.Save(ProcessedMiner);
                         Destination = StartUpDestination.EtcMiner;
 

@@ -15,45 +15,44 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels
     public static class ViewModelExtensions
     {
         /// <summary>
-        /// indexForRow is the position of the section in the collection, not a row index; an index
+        /// sectionIndex is the position of the section in the collection, not a row index; an index
         /// out of range throws.
         /// </summary>
-        public static T GetFirstVmInstanceByType<T>(this ObservableCollection<TableSection> tableSections, int indexForRow) where T : MvxViewModel
+        public static T GetFirstVmInstanceByType<T>(this ObservableCollection<TableSection> tableSections, int sectionIndex) where T : MvxViewModel
         {
             int rowIndex;
-            var tableIndex = tableSections[indexForRow].GetFirstModelType<T>(out rowIndex);
-            return tableIndex;
+            return tableSections[sectionIndex].GetFirstModelType<T>(out rowIndex);
         }
 
         /// <summary>
         /// Adds the item only when the section already holds a row of type T; otherwise the call
         /// does nothing.
         /// </summary>
-        public static void AddItemByType<T>(this ObservableCollection<TableSection> tableSections, int indexForRow, T itemToAdd) where T : MvxViewModel
+        public static void AddItemByType<T>(this ObservableCollection<TableSection> tableSections, int sectionIndex, T itemToAdd) where T : MvxViewModel
         {
-            var tableIndex = GetFirstVmInstanceByType<T>(tableSections, indexForRow);
-            if (tableIndex != null)
+            var existingRow = GetFirstVmInstanceByType<T>(tableSections, sectionIndex);
+            if (existingRow != null)
             {
-                tableSections[indexForRow].Rows.Add(itemToAdd);
+                tableSections[sectionIndex].Rows.Add(itemToAdd);
             }
         }
 
         /// <summary>
         /// Adds the item only when the section holds no row of type T yet.
         /// </summary>
-        public static void AddItemByTypeIfNotExists<T>(this ObservableCollection<TableSection> tableSections, int indexForRow, T itemToAdd) where T : MvxViewModel
+        public static void AddItemByTypeIfNotExists<T>(this ObservableCollection<TableSection> tableSections, int sectionIndex, T itemToAdd) where T : MvxViewModel
         {
             // this function is to solve pb when user refreshes the page multiple times within grace time ms => rows are appended multiple times
-            var tableIndex = GetFirstVmInstanceByType<T>(tableSections, indexForRow);
-            if (tableIndex == null)
+            var existingRow = GetFirstVmInstanceByType<T>(tableSections, sectionIndex);
+            if (existingRow == null)
             {
                 try
                 {
-                    var alreadyExistTableIndex = GetFirstVmInstanceByType<T>(tableSections, indexForRow);
+                    var alreadyExistingRow = GetFirstVmInstanceByType<T>(tableSections, sectionIndex);
 
-                    if (alreadyExistTableIndex == null)
+                    if (alreadyExistingRow == null)
                     {
-                        tableSections[indexForRow].Rows.Add(itemToAdd);
+                        tableSections[sectionIndex].Rows.Add(itemToAdd);
                     }
                 }
                 catch (System.Exception ex)
@@ -68,12 +67,12 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels
         /// <summary>
         /// Removes only the first row of type T; further rows of that type stay.
         /// </summary>
-        public static void RemoveItemByType<T>(this ObservableCollection<TableSection> tableSections, int indexForRow) where T : MvxViewModel
+        public static void RemoveItemByType<T>(this ObservableCollection<TableSection> tableSections, int sectionIndex) where T : MvxViewModel
         {
-            int tableIndex;
-            if (tableSections[indexForRow].GetFirstModelType<T>(out tableIndex) != null)
+            int rowIndex;
+            if (tableSections[sectionIndex].GetFirstModelType<T>(out rowIndex) != null)
             {
-                tableSections[indexForRow].Rows.RemoveAt(tableIndex);
+                tableSections[sectionIndex].Rows.RemoveAt(rowIndex);
             }
         }
     }

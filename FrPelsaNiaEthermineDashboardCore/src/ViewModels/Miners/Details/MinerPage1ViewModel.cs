@@ -52,15 +52,15 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.ViewModels.Miners.Details
 
                     CurrentActiveWorkers = _currentStats.Data.ActiveWorkers.ToString();
 
-                    int total_share = _currentStats.Data.ValidShares + _currentStats.Data.StaleShares + _currentStats.Data.InvalidShares;
+                    int totalShares = _currentStats.Data.ValidShares + _currentStats.Data.StaleShares + _currentStats.Data.InvalidShares;
                     // A zero total would make the percentage divisions throw, so 1 stands in; with
                     // no shares each figure then shows as 0 (0%).
-                    total_share = total_share == 0 ? 1 : total_share;
+                    totalShares = totalShares == 0 ? 1 : totalShares;
                     // Percentages are rounded to whole numbers with midpoints away from zero, so
                     // they need not add to 100: 1, 1 and 1 shares give 33% each, 99% in all.
-                    CurrentShares = $"{_currentStats.Data.ValidShares} ({Math.Round(_currentStats.Data.ValidShares / (decimal)total_share * 100, MidpointRounding.AwayFromZero)}%) / " +
-                        $"{_currentStats.Data.StaleShares} ({Math.Round(_currentStats.Data.StaleShares / (decimal)total_share * 100, MidpointRounding.AwayFromZero)}%) / " +
-                        $"{_currentStats.Data.InvalidShares} ({Math.Round(_currentStats.Data.InvalidShares / (decimal)total_share * 100, MidpointRounding.AwayFromZero)}%)";
+                    CurrentShares = $"{_currentStats.Data.ValidShares} ({Math.Round(_currentStats.Data.ValidShares / (decimal)totalShares * 100, MidpointRounding.AwayFromZero)}%) / " +
+                        $"{_currentStats.Data.StaleShares} ({Math.Round(_currentStats.Data.StaleShares / (decimal)totalShares * 100, MidpointRounding.AwayFromZero)}%) / " +
+                        $"{_currentStats.Data.InvalidShares} ({Math.Round(_currentStats.Data.InvalidShares / (decimal)totalShares * 100, MidpointRounding.AwayFromZero)}%)";
                 }
 
                 //Charts
