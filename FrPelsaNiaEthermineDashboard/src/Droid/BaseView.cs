@@ -155,11 +155,10 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid {
             }
         }
 
-        public int PixelsToDp(int pixels) {
+        public int DpToPixels(int dp) {
             // This scales the value as density-independent pixels to screen pixels; at a density
             // of 2.0, 10 becomes 20.
-            var result = (int) Android.Util.TypedValue.ApplyDimension(Android.Util.ComplexUnitType.Dip, pixels, Resources.DisplayMetrics);
-            return result;
+            return (int) Android.Util.TypedValue.ApplyDimension(Android.Util.ComplexUnitType.Dip, dp, Resources.DisplayMetrics);
         }
 
         /// <summary>

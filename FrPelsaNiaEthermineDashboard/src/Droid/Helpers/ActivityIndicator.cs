@@ -19,8 +19,8 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid.Helpers {
     /// grace delay, switches to "Please wait" after 5 s, and closes itself 2 s later.
     /// </summary>
     class ActivityIndicator : IActivityIndicator {
-        private System.Timers.Timer _graceNsTimer;
-        private System.Timers.Timer _slowNsTimer;
+        private System.Timers.Timer _graceTimer;
+        private System.Timers.Timer _slowTimer;
         private System.Timers.Timer _longTimer;
         private int _busyCounter = 0;
 
@@ -35,16 +35,16 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid.Helpers {
             }
 
             // Each call stops and replaces the stored grace timer, so Hide stops the only one left.
-            _graceNsTimer?.Stop();
-            _graceNsTimer = new System.Timers.Timer(graceTimeMs) {AutoReset = false};
+            _graceTimer?.Stop();
+            _graceTimer = new System.Timers.Timer(graceTimeMs) {AutoReset = false};
             // The timer fires on a thread-pool thread, and the activity is looked up at that
             // moment instead of when ShowActivity was called.
-            _graceNsTimer.Elapsed += (sender, e) => {
+            _graceTimer.Elapsed += (sender, e) => {
                 var activity = CrossCurrentActivity.Current.Activity;
                 AndHUD.Shared.Show(activity, message, -1, MaskType.Clear);
 
-                _slowNsTimer = new System.Timers.Timer(5000) {AutoReset = false};
-                _slowNsTimer.Elapsed += (slowsender, slowe) => {
+                _slowTimer = new System.Timers.Timer(5000) {AutoReset = false};
+                _slowTimer.Elapsed += (slowsender, slowe) => {
                     // The text changes only while the dialog is still up; if it was already
                     // dismissed, no long timer is started.
                     if (Visible()) {
@@ -58,22 +58,22 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid.Helpers {
                         _longTimer.Start();
                     }
                 };
-                _slowNsTimer.Start();
+                _slowTimer.Start();
             };
-            _graceNsTimer.Start();
+            _graceTimer.Start();
         }
 
         public void Hide() {
             // The timers are stopped only when the grace timer exists; the counter is lowered and
             // the dialog dismissed in every case.
-            if (_graceNsTimer != null) {
+            if (_graceTimer != null) {
                 MvxTrace.TaggedTrace("ActivityIndicator", "Stop Timer");
-                _graceNsTimer.Stop();
-                _graceNsTimer = null;
+                _graceTimer.Stop();
+                _graceTimer = null;
 
-                if (_slowNsTimer != null) {
-                    _slowNsTimer.Stop();
-                    _slowNsTimer = null;
+                if (_slowTimer != null) {
+                    _slowTimer.Stop();
+                    _slowTimer = null;
                 }
 
                 if (_longTimer != null) {
@@ -85,7 +85,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Droid.Helpers {
             System.Threading.Interlocked.Decrement(ref _busyCounter);
             Mvx.Trace("Busy Counter-: " + _busyCounter);
             // The counter is never left below zero, so extra Hide calls do not pile up.
-            if (_busyCounter <= 0 && _busyCounter < 0) {
+            if (_busyCounter < 0) {
                 Mvx.Trace("Busy Counter Mismatch");
                 _busyCounter = 0; // correct it.
             }
