@@ -109,7 +109,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Converters
                         switch (param.SharesMode)
                         {
                             case SharesMode.Valid:
-                                entries.Add(new Entry((float)history.ValidShares)
+                                entries.Add(new Entry(history.ValidShares)
                                 {
                                     Label = "Valid Shares",
                                     ValueLabel = history.ValidShares.ToString(),
@@ -117,7 +117,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Converters
                                 });
                                 break;
                             case SharesMode.Stale:
-                                entries.Add(new Entry((float)history.StaleShares)
+                                entries.Add(new Entry(history.StaleShares)
                                 {
                                     Label = "Stale Shares",
                                     ValueLabel = history.StaleShares.ToString(),
@@ -125,7 +125,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Converters
                                 });
                                 break;
                             case SharesMode.Invalid:
-                                entries.Add(new Entry((float)history.InvalidShares)
+                                entries.Add(new Entry(history.InvalidShares)
                                 {
                                     Label = "Invalid Shares",
                                     ValueLabel = history.InvalidShares.ToString(),
@@ -136,7 +136,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Converters
                         break;
                     // The worker graph ignores both mode settings.
                     case GraphType.Workers:
-                        entries.Add(new Entry((float)history.ActiveWorkers)
+                        entries.Add(new Entry(history.ActiveWorkers)
                         {
                             Label = "Workers",
                             ValueLabel = history.ActiveWorkers.ToString(),

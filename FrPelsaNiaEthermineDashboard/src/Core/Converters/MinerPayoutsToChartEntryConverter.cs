@@ -29,8 +29,8 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Converters
             var entries = new List<Entry>();
             foreach (var item in collection)
             {
-                // Amount is cast to float for plotting, and ValueLabel shows the unrounded value.
-                entries.Add(new Entry((float)item.Amount)
+                // Amount is plotted as a float, and ValueLabel shows the unrounded value.
+                entries.Add(new Entry(item.Amount)
                 {
                     Label = "Amount",
                     ValueLabel = item.Amount.ToString(),

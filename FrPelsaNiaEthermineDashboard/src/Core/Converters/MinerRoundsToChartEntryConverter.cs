@@ -27,7 +27,7 @@ namespace Fr.PelsaNia.EthermineDashboard.Core.Converters
             var entries = new List<Entry>();
             foreach (var item in collection)
             {
-                entries.Add(new Entry((float)item.Amount)
+                entries.Add(new Entry(item.Amount)
                 {
                     Label = "Amount",
                     ValueLabel = item.Amount.ToString(),
